@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -45,6 +46,39 @@ namespace SmartDeviceApplication1.Tests
 				throw new Exception("In the game's thread", error);
 		}
 
+		/// <summary>
+		/// Writes userdata.dat in the game's format: levels, skirmish choices, sound, volumes,
+		/// drag distance, seven high scores and the check line.
+		/// </summary>
+		public static void Save(int level, int maxLevel)
+		{
+			File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "userdata.dat"), level + "\n" + maxLevel + "\n0\n0\n0\n50\n0\n30\n50\n20\n0\n0\n0\n0\n0\n0\n0\n" + level + maxLevel + "0000000");
+		}
+
+		/// <summary>
+		/// Whether the area of the last frame holds just what draw paints over the parchment.
+		/// </summary>
+		public bool Shows(Rectangle area, Action draw)
+		{
+			Bitmap shown = bmpOff.Clone(area, bmpOff.PixelFormat);
+			gxOff.DrawImage(pergamen, area, area, GraphicsUnit.Pixel);
+			draw();
+			for (int x = 0; x < area.Width; x++)
+				for (int y = 0; y < area.Height; y++)
+					if (shown.GetPixel(x, y) != bmpOff.GetPixel(area.X + x, area.Y + y))
+						return false;
+			return true;
+		}
+
+		/// <summary>
+		/// A row of the option screens (fgText1Rect is row 1) holds this text, centred.
+		/// </summary>
+		public bool ShowsRow(int row, string text)
+		{
+			Rectangle area = new Rectangle(44, 75 + row * 15, 152, 15);
+			return Shows(area, () => CenterText(text, dlgTextFont, dlgTextBrush, area));
+		}
+
 		MouseEventArgs At(int x, int y)
 		{
 			return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
@@ -57,15 +91,30 @@ namespace SmartDeviceApplication1.Tests
 			OnClick(EventArgs.Empty);
 		}
 
+		public void Down(int x, int y)
+		{
+			OnMouseDown(At(x, y));
+		}
+
+		public void Move(int x, int y)
+		{
+			OnMouseMove(At(x, y));
+		}
+
+		public void Up(int x, int y)
+		{
+			OnMouseUp(At(x, y));
+		}
+
 		/// <summary>
 		/// Press, moves, release; no click, so a release on closeRect opens nothing.
 		/// </summary>
 		public void Drag(int x, int y, int dx, int dy)
 		{
-			OnMouseDown(At(x, y));
-			OnMouseMove(At(x + dx / 2, y + dy / 2));
-			OnMouseMove(At(x + dx, y + dy));
-			OnMouseUp(At(x + dx, y + dy));
+			Down(x, y);
+			Move(x + dx / 2, y + dy / 2);
+			Move(x + dx, y + dy);
+			Up(x + dx, y + dy);
 		}
 
 		public void Key()
@@ -105,6 +154,17 @@ namespace SmartDeviceApplication1.Tests
 			Wait(() => curScreen == 0, 6000);
 		}
 
+		/// <summary>
+		/// Menu, Skirmish, Play, then the countdown.
+		/// </summary>
+		public void StartSkirmish()
+		{
+			ToMenu();
+			Tap(117, 132);
+			Tap(170, 277);
+			WaitForPlay();
+		}
+
 		public int Soldiers(int colour)
 		{
 			int count = 0;
@@ -115,30 +175,34 @@ namespace SmartDeviceApplication1.Tests
 		}
 
 		/// <summary>
-		/// Drags a soldier of the colour (1 red, 2 blue) the given way (0 down or right, 1 up or
-		/// left) by distance px; returns its cell.
+		/// The cell of the first soldier of the colour (1 red, 2 blue).
 		/// </summary>
-		public int[] Shoot(int colour, int way, int distance)
+		public Rectangle Cell(int colour)
 		{
 			for (int i = 0; i <= 3; i++)
 				for (int j = 0; j <= 3; j++)
 					if (hodnota[i, j] == colour)
-					{
-						int d = way == 0 ? distance : -distance;
-						int x = grid[i, j].Left + 20;
-						int y = grid[i, j].Top + 20;
-						if (curMode == 3)
-							Drag(x, y, d, 0);
-						else
-							Drag(x, y, 0, d);
-						return new int[] {i, j};
-					}
+						return grid[i, j];
 			throw new InvalidOperationException("no soldier of colour " + colour);
 		}
 
-		public int[] Kill()
+		/// <summary>
+		/// Drags a soldier of the colour the given way (0 down or right, 1 up or left) by distance
+		/// px, along x when sideways.
+		/// </summary>
+		public void Shoot(int colour, int way, int distance, bool sideways)
 		{
-			return Shoot(posloupnost[shotId] + 1, shotWay, distValue);
+			Rectangle cell = Cell(colour);
+			int d = way == 0 ? distance : -distance;
+			if (sideways)
+				Drag(cell.Left + 20, cell.Top + 20, d, 0);
+			else
+				Drag(cell.Left + 20, cell.Top + 20, 0, d);
+		}
+
+		public void Kill()
+		{
+			Shoot(posloupnost[shotId] + 1, shotWay, distValue, curMode == 3);
 		}
 	}
 }
