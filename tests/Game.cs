@@ -31,7 +31,8 @@ namespace SmartDeviceApplication1.Tests
 					{
 						game.Show();
 						body(game);
-						game.Close();
+						if (!game.IsDisposed)
+							game.Close();
 					}
 				}
 				catch (Exception e)
@@ -120,6 +121,11 @@ namespace SmartDeviceApplication1.Tests
 		public void Key()
 		{
 			OnKeyPress(new KeyPressEventArgs('f'));
+		}
+
+		public void Blur()
+		{
+			OnLostFocus(EventArgs.Empty);
 		}
 
 		/// <summary>
