@@ -73,22 +73,27 @@ namespace SmartDeviceApplication1.Tests
 		[Fact]
 		public void AWinAddsTheTimeBonusRaisesTheHighScoreAndShowsTheSums()
 		{
+			Game.Save(0, 14);
 			Game.Play(g =>
 			{
-				g.StartSkirmish();
+				g.ToMenu();
+				g.Tap(117, 132);
+				g.Tap(34, 127);
+				g.Tap(170, 277);
+				g.WaitForPlay();
 				for (int k = 0; k < 50; k++)
 					g.Kill();
 				Assert.Equal(2, g.curScreen);
 				Assert.True(g.gTime > 0);
-				Assert.Equal(100 * g.gTime, g.timeBonus);
+				Assert.Equal(300 * g.gTime, g.timeBonus);
 				// The last kill ends the game without points of its own.
-				Assert.Equal(49 * 50 + g.timeBonus, g.gScore);
+				Assert.Equal(49 * 150 + g.timeBonus, g.gScore);
 				Assert.Equal(g.gScore, g.hiScore[0]);
 				Assert.True(g.isRecord);
-				string text = "Enemies survived: 0/50\nGame score: 2450\nTime bonus: " + g.timeBonus + "\n\nTotal score: " + g.gScore + "\nNew highscore!\n";
+				string text = "Enemies survived: 0/50\nGame score: 7350\nTime bonus: " + g.timeBonus + "\n\nTotal score: " + g.gScore + "\nNew highscore!\n";
 				Rectangle area = new Rectangle(24, 75, 192, 130);
-				Assert.True(g.Shows(area, () => g.gxOff.DrawString(text, g.dlgTextFont, g.dlgTextBrush, area)));
-			});
+				Assert.True(g.Shows(g.pergamen, area, () => g.gxOff.DrawString(text, g.dlgTextFont, g.dlgTextBrush, area)));
+			}, true);
 		}
 
 		[Fact]

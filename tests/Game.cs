@@ -19,6 +19,7 @@ namespace SmartDeviceApplication1.Tests
 		/// </summary>
 		public static void Play(Action<Game> body, bool keepSave = false)
 		{
+			Boxes = 0;
 			Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
 			if (!keepSave)
 				File.Delete("userdata.dat");
@@ -28,7 +29,11 @@ namespace SmartDeviceApplication1.Tests
 				try
 				{
 					using (Game game = new Game())
+					using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer())
 					{
+						closer.Interval = 100;
+						closer.Tick += (sender, e) => CloseBoxes();
+						closer.Start();
 						game.Show();
 						body(game);
 						if (!game.IsDisposed)
@@ -57,12 +62,12 @@ namespace SmartDeviceApplication1.Tests
 		}
 
 		/// <summary>
-		/// Whether the area of the last frame holds just what draw paints over the parchment.
+		/// Whether the area of the last frame holds just what draw paints over the background.
 		/// </summary>
-		public bool Shows(Rectangle area, Action draw)
+		public bool Shows(Bitmap background, Rectangle area, Action draw)
 		{
 			Bitmap shown = bmpOff.Clone(area, bmpOff.PixelFormat);
-			gxOff.DrawImage(pergamen, area, area, GraphicsUnit.Pixel);
+			gxOff.DrawImage(background, area, area, GraphicsUnit.Pixel);
 			draw();
 			for (int x = 0; x < area.Width; x++)
 				for (int y = 0; y < area.Height; y++)
@@ -77,7 +82,22 @@ namespace SmartDeviceApplication1.Tests
 		public bool ShowsRow(int row, string text)
 		{
 			Rectangle area = new Rectangle(44, 75 + row * 15, 152, 15);
-			return Shows(area, () => CenterText(text, dlgTextFont, dlgTextBrush, area));
+			return Shows(pergamen, area, () => CenterText(text, dlgTextFont, dlgTextBrush, area));
+		}
+
+		/// <summary>
+		/// Message boxes the game opened and the tests closed.
+		/// </summary>
+		public static int Boxes;
+
+		static void CloseBoxes()
+		{
+			foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+				if (!(form is Game))
+				{
+					Boxes++;
+					form.Close();
+				}
 		}
 
 		MouseEventArgs At(int x, int y)

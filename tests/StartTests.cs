@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 namespace SmartDeviceApplication1.Tests
@@ -13,9 +12,11 @@ namespace SmartDeviceApplication1.Tests
 				Assert.Equal(8, g.curScreen);
 				g.Tap(160, 111);
 				Assert.Equal(7, g.curScreen);
-				Assert.Equal(new[] {"Campaign", "Skirmish", "Settings", "Tutorial", "Authors"}, g.lngStr.Skip(16).Take(5));
 				g.Tap(120, 200);
 				Assert.Equal(4, g.curScreen);
+				string[] entries = {"Campaign", "Skirmish", "Settings", "Tutorial", "Authors"};
+				for (int i = 0; i <= 4; i++)
+					Assert.True(g.Shows(g.menu, g.menuBut[i], () => g.CenterText(entries[i], g.menuFont, g.menuBrush, g.menuBut[i])), entries[i]);
 			});
 		}
 	}
