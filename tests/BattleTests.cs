@@ -108,10 +108,10 @@ namespace SmartDeviceApplication1.Tests
 				g.Down(x, y);
 				for (int k = 0; k < 40; k++)
 				{
-					g.Move(x, y + g.distValue);
-					g.Move(x, y);
+					g.MoveTo(x, y + g.distValue);
+					g.MoveTo(x, y);
 				}
-				g.Move(x, y + g.distValue);
+				g.MoveTo(x, y + g.distValue);
 				Assert.Equal(1, g.redrawCount);
 				g.Wait(() => g.redrawCount == 0, 1000);
 				Assert.Equal(g.smer[0].GetPixel(0, 0), g.bmpOff.GetPixel(cell.Left + 25, cell.Top + 33));

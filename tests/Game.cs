@@ -117,7 +117,7 @@ namespace SmartDeviceApplication1.Tests
 			OnMouseDown(At(x, y));
 		}
 
-		public void Move(int x, int y)
+		public void MoveTo(int x, int y)
 		{
 			OnMouseMove(At(x, y));
 		}
@@ -133,8 +133,8 @@ namespace SmartDeviceApplication1.Tests
 		public void Drag(int x, int y, int dx, int dy)
 		{
 			Down(x, y);
-			Move(x + dx / 2, y + dy / 2);
-			Move(x + dx, y + dy);
+			MoveTo(x + dx / 2, y + dy / 2);
+			MoveTo(x + dx, y + dy);
 			Up(x + dx, y + dy);
 		}
 
