@@ -4,15 +4,16 @@ namespace SmartDeviceApplication1.Tests
 {
 	public class ModeTests
 	{
-		// Skirmish modes in the order of the mode arrow, each with its first eight targets:
+		// Skirmish modes in the order of the mode arrow, each with its first targets as its
+		// tutorial page gives them (Swarming past where it parts from Color count):
 		// R red, B blue; d down, u up, r right, l left.
 		static readonly string[,] modes =
 		{
 			{"Classic", "RdBuRdBuRdBuRdBu"},
-			{"Directions", "RdBdRdBuRuBuRdBd"},
+			{"Directions", "RdBuRdBdRuBuRdBd"},
 			{"Inverted", "RuBdRuBdRuBdRuBd"},
-			{"Swarming", "RdRdBuBuRdRdBuBu"},
-			{"Color count", "RdRdRdBuBuBuRdRd"},
+			{"Swarming", "RdBuRdRdBuBuRdRdBuBuRdRdRdBuBuBu"},
+			{"Color count", "RdBuRdRdBuBuRdRd"},
 			{"Sideways", "RrBlRrBlRrBlRrBl"},
 			{"Chaos", "RdBuRdBuRdBuRdBu"},
 		};
@@ -37,13 +38,14 @@ namespace SmartDeviceApplication1.Tests
 						g.Shoot(targets[k] == 'R' ? 1 : 2, "dr".IndexOf(targets[k + 1]) >= 0 ? 0 : 1, g.distValue, "rl".IndexOf(targets[k + 1]) >= 0);
 						Assert.True(g.curScreen == 0 && g.gAlive == alive - 1, modes[m, 0] + " kill " + k / 2);
 					}
-					// Directions wraps its 14-step sequence.
+					// Directions wraps its 20-step sequence.
 					if (m == 1)
 					{
-						for (int k = 0; k < 8; k++)
+						for (int k = 0; k < 16; k++)
 							g.Kill();
 						Assert.Equal(0, g.curScreen);
-						Assert.Equal(50 - 16, g.gAlive);
+						Assert.Equal(50 - 24, g.gAlive);
+						Assert.Equal(4, g.shotId);
 					}
 					g.Tap(120, 290);
 					g.Tap(69, 277);
