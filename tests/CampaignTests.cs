@@ -41,6 +41,25 @@ namespace SmartDeviceApplication1.Tests
 		}
 
 		[Fact]
+		public void ALongStoryLineIsShownWholeAboveThePortrait()
+		{
+			Game.Save(1, 1);
+			Game.Play(g =>
+			{
+				g.ToMenu();
+				g.Tap(117, 80);
+				g.Tap(170, 277);
+				g.Tap(120, 150);
+				string line = g.lngStr[91];
+				Assert.Equal(line, g.storyStr[g.storyCur]);
+				// More than the four lines that fit above y 104, drawn down to the portrait at y 180.
+				Assert.True(g.gxOff.MeasureString(line, g.storyFont, 192).Height > 52);
+				Rectangle column = new Rectangle(24, 52, 192, 128);
+				Assert.True(g.Shows(g.dialog[0], column, () => g.gxOff.DrawString(line, g.storyFont, g.storyBrush, column)));
+			}, true);
+		}
+
+		[Fact]
 		public void ResumeStartsTheSavedLevelALossRetriesItAndNewStartsAgain()
 		{
 			Game.Save(3, 3);
